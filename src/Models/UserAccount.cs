@@ -2,6 +2,13 @@ namespace movie_project.Models
 {
     using System.ComponentModel.DataAnnotations;
     
+    [MetadataType(typeof(UserAccountMetaData))]
+    public class UserAccount
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string Password { get; set; }
+    }
 
     public class UserAccountMetaData
     {

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="movie_project.MvcApplication" Language="C#" %>
