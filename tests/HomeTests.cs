@@ -30,5 +30,62 @@ namespace movie_project.Tests
                 Assert.Contains(s, page);
             }
         }
+
+        [Fact]
+        public void AboutAndContactShowTheirPages()
+        {
+            Assert.Contains("<h2>About</h2>", Site.Page(client, "/Home/About"));
+            Assert.Contains("<h2>Contact</h2>", Site.Page(client, "/Home/Contact"));
+        }
+
+        [Fact]
+        public void SearchShowsTheMovieAndSearchByAjaxAnswersItAsJson()
+        {
+            site.Sql("INSERT INTO MovieInfo (Name, Genre, Picture) VALUES ('movie" + n + "', 'Drama', 'Files/m" + n + ".jpg');");
+
+            string page = Site.Page(client, "/Home/search?t1=movie" + n);
+            Assert.Contains("Drama", page);
+            Assert.Contains("/Files/m" + n + ".jpg", page);
+            Assert.Contains("\"Name\":\"movie" + n + "\",\"Genre\":\"Drama\"", Site.Page(client, "/Home/SearchByAjax?MovieName=movie" + n));
+        }
+
+        [Fact]
+        public void RegisterSavesTheAccountAndCheckUserNameFindsIt()
+        {
+            Assert.Equal("false", Site.Page(client, "/Home/CheckUserName?UserName=user" + n));
+            Assert.Equal("/", Site.Post(client, "/Home/Register", "Name", "user" + n, "Password", "secret", "pass", "secret"));
+            Assert.Equal("secret", site.Sql("SELECT Password FROM UserAccount WHERE Name = 'user" + n + "'"));
+            Assert.Equal("true", Site.Page(client, "/Home/CheckUserName?UserName=user" + n));
+        }
+
+        [Fact]
+        public void LoginKeepsTheUserInTheSessionUntilLogout()
+        {
+            site.Sql("INSERT INTO UserAccount (Name, Password) VALUES ('user" + n + "', 'secret');");
+
+            Assert.Equal("/Home/User1", Site.Post(client, "/Home/Login", "Name", "user" + n, "Password", "secret"));
+            Assert.Contains("Hi user" + n, Site.Page(client, "/Home/User1"));
+            Assert.Equal("/", client.GetAsync("/Home/Logout").Result.Headers.Location.ToString());
+            Assert.DoesNotContain("Hi user" + n, Site.Page(client, "/Home/User1"));
+        }
+
+        [Fact]
+        public void AdminGoesToTheAdminLogin()
+        {
+            Assert.Equal("/Admin/login", client.GetAsync("/Home/Admin").Result.Headers.Location.ToString());
+        }
+
+        [Fact]
+        public void BadInputIsTurnedBack()
+        {
+            site.Sql("INSERT INTO UserAccount (Name, Password) VALUES ('user" + n + "', 'secret');");
+
+            Assert.Contains("Password mismatch", Site.Post(client, "/Home/Register", "Name", "new" + n, "Password", "secret", "pass", "other"));
+            Assert.Contains("Name must be between 3 and 50 characters!", Site.Post(client, "/Home/Register", "Name", "ab", "Password", "secret", "pass", "secret"));
+            Assert.Equal("", site.Sql("SELECT Name FROM UserAccount WHERE Name IN ('new" + n + "', 'ab')"));
+            Assert.Contains("Error wrong password or login", Site.Post(client, "/Home/Login", "Name", "user" + n, "Password", "wrong"));
+            Assert.Equal("/", client.GetAsync("/Home/search?t1=unknown" + n).Result.Headers.Location.ToString());
+            Assert.Equal("", Site.Page(client, "/Home/SearchByAjax?MovieName=unknown" + n));
+        }
     }
 }
