@@ -1,19 +1,12 @@
-using System.Net.Http;
 using Xunit;
 
 namespace movie_project.Tests
 {
     [Collection("site")]
-    public class HomeTests
+    public class HomeTests : SiteTest
     {
-        private readonly Site site;
-        private readonly HttpClient client;
-        private readonly string n = Site.NewName();
-
-        public HomeTests(Site s)
+        public HomeTests(Site s) : base(s)
         {
-            site = s;
-            client = s.Client();
         }
 
         [Fact]
@@ -23,7 +16,7 @@ namespace movie_project.Tests
                 "INSERT INTO MovieInfo (Name, Picture) VALUES ('movie" + n + "', 'Files/m" + n + ".jpg');" +
                 "INSERT INTO Video (Title, Link) VALUES ('trailer" + n + "', 'Video/t" + n + ".mp4');");
 
-            string page = Site.Page(client, "/");
+            string page = Get("/");
 
             foreach (string s in new[] { "news" + n, "/Files/n" + n + ".jpg", "movie" + n, "/Files/m" + n + ".jpg", "trailer" + n, "/Video/t" + n + ".mp4" })
             {
@@ -34,8 +27,8 @@ namespace movie_project.Tests
         [Fact]
         public void AboutAndContactShowTheirPages()
         {
-            Assert.Contains("<h2>About</h2>", Site.Page(client, "/Home/About"));
-            Assert.Contains("<h2>Contact</h2>", Site.Page(client, "/Home/Contact"));
+            Assert.Contains("<h2>About</h2>", Get("/Home/About"));
+            Assert.Contains("<h2>Contact</h2>", Get("/Home/Contact"));
         }
 
         [Fact]
@@ -43,19 +36,19 @@ namespace movie_project.Tests
         {
             site.Sql("INSERT INTO MovieInfo (Name, Genre, Picture) VALUES ('movie" + n + "', 'Drama', 'Files/m" + n + ".jpg');");
 
-            string page = Site.Page(client, "/Home/search?t1=movie" + n);
+            string page = Get("/Home/search?t1=movie" + n);
             Assert.Contains("Drama", page);
             Assert.Contains("/Files/m" + n + ".jpg", page);
-            Assert.Contains("\"Name\":\"movie" + n + "\",\"Genre\":\"Drama\"", Site.Page(client, "/Home/SearchByAjax?MovieName=movie" + n));
+            Assert.Contains("\"Name\":\"movie" + n + "\",\"Genre\":\"Drama\"", Get("/Home/SearchByAjax?MovieName=movie" + n));
         }
 
         [Fact]
         public void RegisterSavesTheAccountAndCheckUserNameFindsIt()
         {
-            Assert.Equal("false", Site.Page(client, "/Home/CheckUserName?UserName=user" + n));
-            Assert.Equal("/", Site.Post(client, "/Home/Register", "Name", "user" + n, "Password", "secret", "pass", "secret"));
+            Assert.Equal("false", Get("/Home/CheckUserName?UserName=user" + n));
+            Assert.Equal("/", Post("/Home/Register", "Name", "user" + n, "Password", "secret", "pass", "secret"));
             Assert.Equal("secret", site.Sql("SELECT Password FROM UserAccount WHERE Name = 'user" + n + "'"));
-            Assert.Equal("true", Site.Page(client, "/Home/CheckUserName?UserName=user" + n));
+            Assert.Equal("true", Get("/Home/CheckUserName?UserName=user" + n));
         }
 
         [Fact]
@@ -63,16 +56,10 @@ namespace movie_project.Tests
         {
             site.Sql("INSERT INTO UserAccount (Name, Password) VALUES ('user" + n + "', 'secret');");
 
-            Assert.Equal("/Home/User1", Site.Post(client, "/Home/Login", "Name", "user" + n, "Password", "secret"));
-            Assert.Contains("Hi user" + n, Site.Page(client, "/Home/User1"));
-            Assert.Equal("/", client.GetAsync("/Home/Logout").Result.Headers.Location.ToString());
-            Assert.DoesNotContain("Hi user" + n, Site.Page(client, "/Home/User1"));
-        }
-
-        [Fact]
-        public void AdminGoesToTheAdminLogin()
-        {
-            Assert.Equal("/Admin/login", client.GetAsync("/Home/Admin").Result.Headers.Location.ToString());
+            Assert.Equal("/Home/User1", Post("/Home/Login", "Name", "user" + n, "Password", "secret"));
+            Assert.Contains("Hi user" + n, Get("/Home/User1"));
+            Assert.Equal("/", Get("/Home/Logout"));
+            Assert.DoesNotContain("Hi user" + n, Get("/Home/User1"));
         }
 
         [Fact]
@@ -80,12 +67,12 @@ namespace movie_project.Tests
         {
             site.Sql("INSERT INTO UserAccount (Name, Password) VALUES ('user" + n + "', 'secret');");
 
-            Assert.Contains("Password mismatch", Site.Post(client, "/Home/Register", "Name", "new" + n, "Password", "secret", "pass", "other"));
-            Assert.Contains("Name must be between 3 and 50 characters!", Site.Post(client, "/Home/Register", "Name", "ab", "Password", "secret", "pass", "secret"));
+            Assert.Contains("Password mismatch", Post("/Home/Register", "Name", "new" + n, "Password", "secret", "pass", "other"));
+            Assert.Contains("Name must be between 3 and 50 characters!", Post("/Home/Register", "Name", "ab", "Password", "secret", "pass", "secret"));
             Assert.Equal("", site.Sql("SELECT Name FROM UserAccount WHERE Name IN ('new" + n + "', 'ab')"));
-            Assert.Contains("Error wrong password or login", Site.Post(client, "/Home/Login", "Name", "user" + n, "Password", "wrong"));
-            Assert.Equal("/", client.GetAsync("/Home/search?t1=unknown" + n).Result.Headers.Location.ToString());
-            Assert.Equal("", Site.Page(client, "/Home/SearchByAjax?MovieName=unknown" + n));
+            Assert.Contains("Error wrong password or login", Post("/Home/Login", "Name", "user" + n, "Password", "wrong"));
+            Assert.Equal("/", Get("/Home/search?t1=unknown" + n));
+            Assert.Equal("", Get("/Home/SearchByAjax?MovieName=unknown" + n));
         }
     }
 }

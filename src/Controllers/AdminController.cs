@@ -58,7 +58,7 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~\\Files\\" + hpPostedfileBase.FileName));
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + hpPostedfileBase.FileName));
                 string file = hpPostedfileBase.FileName;
                 m.Picture = "Files/" + file;
             }
@@ -92,7 +92,7 @@ namespace movie_project.Controllers
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
                 if (hpPostedfileBase.FileName != "")
                 {
-                    hpPostedfileBase.SaveAs(Server.MapPath("~\\Files\\" + hpPostedfileBase.FileName));
+                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + hpPostedfileBase.FileName));
 
                     string file = hpPostedfileBase.FileName;
                     m.Picture = "Files/" + file;
@@ -135,7 +135,7 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~\\Files\\" + hpPostedfileBase.FileName));
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + hpPostedfileBase.FileName));
                 string file = hpPostedfileBase.FileName;
                 m.Pic = "Files/" + file;
             }
@@ -183,7 +183,7 @@ namespace movie_project.Controllers
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
                 if (hpPostedfileBase.FileName != "")
                 {
-                    hpPostedfileBase.SaveAs(Server.MapPath("~\\Files\\" + hpPostedfileBase.FileName));
+                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + hpPostedfileBase.FileName));
 
                     string file = hpPostedfileBase.FileName;
                     m.Pic = "Files/" + file;
@@ -210,7 +210,7 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~\\Video\\" + hpPostedfileBase.FileName));
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Video/" + hpPostedfileBase.FileName));
                 string file = hpPostedfileBase.FileName;
                 v.Link = "Video/" + file;
             }
