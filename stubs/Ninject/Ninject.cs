@@ -1,5 +1,5 @@
 // Stand-in for the Ninject package, which NuGet does not serve here: only the members this site calls.
-// A binding maps a service type to a method; Get builds a bound or concrete class by resolving its constructor's parameters.
+// A binding maps a service type to a method; TryGet builds a bound or concrete class by resolving its constructor's parameters.
 using System;
 using System.Collections.Generic;
 using System.Linq;
