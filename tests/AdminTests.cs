@@ -7,6 +7,7 @@ namespace movie_project.Tests
     {
         public AdminTests(Site s) : base(s)
         {
+            Post("/Admin/login", "Name", "admin", "Password", "admin123");
         }
 
         [Fact]
@@ -20,6 +21,7 @@ namespace movie_project.Tests
                 Assert.Contains("href=\"/Admin/" + a + "\"", page);
             }
             Assert.Equal("/", Get("/Admin/logout"));
+            Assert.Equal("/Admin/login", Post("/Admin/Delete", "Name", n));
         }
 
         [Fact]

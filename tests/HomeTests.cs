@@ -47,17 +47,18 @@ namespace movie_project.Tests
         {
             Assert.Equal("false", Get("/Home/CheckUserName?UserName=user" + n));
             Assert.Equal("/", Post("/Home/Register", "Name", "user" + n, "Password", "secret", "pass", "secret"));
-            Assert.Equal("secret", site.Sql("SELECT Password FROM UserAccount WHERE Name = 'user" + n + "'"));
+            Assert.NotEqual("secret", site.Sql("SELECT Password FROM UserAccount WHERE Name = 'user" + n + "'"));
             Assert.Equal("true", Get("/Home/CheckUserName?UserName=user" + n));
         }
 
         [Fact]
         public void LoginKeepsTheUserInTheSessionUntilLogout()
         {
-            site.Sql("INSERT INTO UserAccount (Name, Password) VALUES ('user" + n + "', 'secret');");
+            Post("/Home/Register", "Name", "user" + n, "Password", "secret", "pass", "secret");
 
             Assert.Equal("/Home/User1", Post("/Home/Login", "Name", "user" + n, "Password", "secret"));
             Assert.Contains("Hi user" + n, Get("/Home/User1"));
+            Assert.Equal("/Admin/login", Post("/Admin/Delete", "Name", n));
             Assert.Equal("/", Get("/Home/Logout"));
             Assert.DoesNotContain("Hi user" + n, Get("/Home/User1"));
         }
@@ -65,7 +66,7 @@ namespace movie_project.Tests
         [Fact]
         public void BadInputIsTurnedBack()
         {
-            site.Sql("INSERT INTO UserAccount (Name, Password) VALUES ('user" + n + "', 'secret');");
+            Post("/Home/Register", "Name", "user" + n, "Password", "secret", "pass", "secret");
 
             Assert.Contains("Password mismatch", Post("/Home/Register", "Name", "new" + n, "Password", "secret", "pass", "other"));
             Assert.Contains("Name must be between 3 and 50 characters!", Post("/Home/Register", "Name", "ab", "Password", "secret", "pass", "secret"));

@@ -1,5 +1,6 @@
 using movie_project.Models;
 using System;
+using System.IO;
 using System.Web;
 using System.Web.Mvc;
 
@@ -13,6 +14,15 @@ namespace movie_project.Controllers
         public AdminController(IAdmin a)
         {
             i = a;
+        }
+
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            string action = filterContext.ActionDescriptor.ActionName;
+            if (Session["admin"] == null && action != "Index" && action != "login")
+            {
+                filterContext.Result = RedirectToAction("login");
+            }
         }
 
         public ActionResult Index()
@@ -30,6 +40,7 @@ namespace movie_project.Controllers
             {
                 Session["username"] = "Hi " + s.Name;
                 Session["userid"] = s.Id;
+                Session["admin"] = s.Name;
                 return RedirectToAction("AdminPage", "Admin");
             }
             ModelState.AddModelError("error", "Username or Passoword is wrong!!!!!");
@@ -58,8 +69,8 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + hpPostedfileBase.FileName));
-                string file = hpPostedfileBase.FileName;
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(hpPostedfileBase.FileName)));
+                string file = Path.GetFileName(hpPostedfileBase.FileName);
                 m.Picture = "Files/" + file;
             }
 
@@ -92,9 +103,9 @@ namespace movie_project.Controllers
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
                 if (hpPostedfileBase.FileName != "")
                 {
-                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + hpPostedfileBase.FileName));
+                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(hpPostedfileBase.FileName)));
 
-                    string file = hpPostedfileBase.FileName;
+                    string file = Path.GetFileName(hpPostedfileBase.FileName);
                     m.Picture = "Files/" + file;
                 }
 
@@ -135,8 +146,8 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + hpPostedfileBase.FileName));
-                string file = hpPostedfileBase.FileName;
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(hpPostedfileBase.FileName)));
+                string file = Path.GetFileName(hpPostedfileBase.FileName);
                 m.Pic = "Files/" + file;
             }
             i.InsertNews(m);
@@ -183,9 +194,9 @@ namespace movie_project.Controllers
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
                 if (hpPostedfileBase.FileName != "")
                 {
-                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + hpPostedfileBase.FileName));
+                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(hpPostedfileBase.FileName)));
 
-                    string file = hpPostedfileBase.FileName;
+                    string file = Path.GetFileName(hpPostedfileBase.FileName);
                     m.Pic = "Files/" + file;
                 }
 
@@ -210,8 +221,8 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~/Video/" + hpPostedfileBase.FileName));
-                string file = hpPostedfileBase.FileName;
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Video/" + Path.GetFileName(hpPostedfileBase.FileName)));
+                string file = Path.GetFileName(hpPostedfileBase.FileName);
                 v.Link = "Video/" + file;
             }
             

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Web;
 
 namespace movie_project.Models
@@ -13,7 +14,7 @@ namespace movie_project.Models
             List<UserAccount> list = dbmovie.UserAccounts.ToList();
             foreach (UserAccount l in list)
             {
-                if (l.Name == u.Name && l.Password == u.Password)
+                if (l.Name == u.Name && l.Password == Hash(u.Password, Convert.FromBase64String(l.Password)))
                 {
                     return true;
                 }
@@ -25,6 +26,9 @@ namespace movie_project.Models
         {
             if (u.Password == s)
             {
+                byte[] salt = new byte[16];
+                RandomNumberGenerator.Create().GetBytes(salt);
+                u.Password = Hash(u.Password, salt);
                 dbmovie.UserAccounts.Add(u);
                 dbmovie.SaveChanges();
                 return true;
@@ -32,6 +36,13 @@ namespace movie_project.Models
             return false;
         }
        
+        // The salt's 16 bytes and the password's PBKDF2 key, as stored in UserAccount.Password.
+        static string Hash(string password, byte[] salt)
+        {
+            salt = salt.Take(16).ToArray();
+            return Convert.ToBase64String(salt.Concat(new Rfc2898DeriveBytes(password, salt, 10000).GetBytes(20)).ToArray());
+        }
+
         public MovieInfo search(string s)
         {
             List<MovieInfo> list = dbmovie.MovieInfoes.ToList();
