@@ -69,8 +69,8 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(hpPostedfileBase.FileName)));
                 string file = Path.GetFileName(hpPostedfileBase.FileName);
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + file));
                 m.Picture = "Files/" + file;
             }
 
@@ -103,9 +103,9 @@ namespace movie_project.Controllers
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
                 if (hpPostedfileBase.FileName != "")
                 {
-                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(hpPostedfileBase.FileName)));
-
                     string file = Path.GetFileName(hpPostedfileBase.FileName);
+                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + file));
+
                     m.Picture = "Files/" + file;
                 }
 
@@ -146,8 +146,8 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(hpPostedfileBase.FileName)));
                 string file = Path.GetFileName(hpPostedfileBase.FileName);
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + file));
                 m.Pic = "Files/" + file;
             }
             i.InsertNews(m);
@@ -194,9 +194,9 @@ namespace movie_project.Controllers
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
                 if (hpPostedfileBase.FileName != "")
                 {
-                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(hpPostedfileBase.FileName)));
-
                     string file = Path.GetFileName(hpPostedfileBase.FileName);
+                    hpPostedfileBase.SaveAs(Server.MapPath("~/Files/" + file));
+
                     m.Pic = "Files/" + file;
                 }
 
@@ -221,8 +221,8 @@ namespace movie_project.Controllers
             for (int j = 0; j < Request.Files.Count; j++)
             {
                 HttpPostedFileBase hpPostedfileBase = Request.Files[j];
-                hpPostedfileBase.SaveAs(Server.MapPath("~/Video/" + Path.GetFileName(hpPostedfileBase.FileName)));
                 string file = Path.GetFileName(hpPostedfileBase.FileName);
+                hpPostedfileBase.SaveAs(Server.MapPath("~/Video/" + file));
                 v.Link = "Video/" + file;
             }
             
