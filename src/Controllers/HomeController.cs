@@ -72,8 +72,8 @@ namespace movie_project.Controllers
         {
             if (ModelState.IsValid)
             {
-                string comupass = Request["pass"];
-                if (i.Register(u,comupass))
+                string confirmPassword = Request["pass"];
+                if (i.Register(u,confirmPassword))
                 {
                     return RedirectToAction("Index", "Home");
                 }
